@@ -132,13 +132,16 @@ public class Scene
         lines.Add("Title: " + systemBase.titleText.text);
         lines.Add("Date: " + systemBase.dateText.text);
         lines.Add("Description: " + systemBase.descriptionText.text);
-        for (int i = 0; i < helpBase.buttonParent.childCount; i++)
-            lines.Add($"  help {i}: {helpBase.buttonParent.GetChild(i).gameObject.GetComponentInChildren<TextMeshProUGUI>().text}");
+        lines.AddRange(Labels(helpBase.buttonParent).Select((label, i) => $"  help {i}: {label}"));
         TextMeshProUGUI help = helpBase.helpDescriptionInput;
         lines.Add("Help text:\n" + (help.richText ? Regex.Replace(help.text, "<[^>]*>", "") : help.text));
         lines.Add($"Ideas panel {(ideasPanel.activeSelf ? "shown" : "hidden")}, help panel {(helpPanel.activeSelf ? "shown" : "hidden")}");
         return string.Join("\n", lines);
     }
+
+    // The labels of a list's buttons, in order.
+    public static string[] Labels(Transform list) =>
+        Enumerable.Range(0, list.childCount).Select(i => list.GetChild(i).gameObject.GetComponentInChildren<TextMeshProUGUI>().text).ToArray();
 
     public static void Main(string[] args)
     {

@@ -11,9 +11,6 @@ public class JobTests
 
     string Ideas(string file = "") => Path.Combine(data, "ideaSaves", file);
 
-    static string[] Labels(Transform list) =>
-        Enumerable.Range(0, list.childCount).Select(i => list.GetChild(i).gameObject.GetComponentInChildren<TMPro.TextMeshProUGUI>().text).ToArray();
-
     static IdeaData Saved(string path) => JsonUtility.FromJson<IdeaData>(File.ReadAllText(path));
 
     [Fact]
@@ -23,7 +20,7 @@ public class JobTests
         Assert.True(Directory.Exists(Ideas()));
         Assert.Equal("<TITLE> Keys </TITLE>\n\n<DESC> Ctrl+N: new idea. Ctrl+S: save the idea. Delete: delete the idea. </DESC>\n",
             File.ReadAllText(Path.Combine(data, "custom", "help", "Keys.txt")));
-        Assert.Equal(["Keys", "Rich text"], Labels(scene.helpBase.buttonParent));
+        Assert.Equal(["Keys", "Rich text"], Scene.Labels(scene.helpBase.buttonParent));
         Assert.Null(scene.roots[2].GetComponent<DirectoryCreator>());
     }
 
@@ -36,7 +33,7 @@ public class JobTests
 
         File.WriteAllText(Ideas("4.json"), "{\"id\":4,\"title\":\"Kite\",\"date\":\"1/2/2026\",\"description\":\"Fly it\"}");
         var scene = new Scene(data);
-        Assert.Equal(["Kite"], Labels(scene.systemBase.buttonParent));
+        Assert.Equal(["Kite"], Scene.Labels(scene.systemBase.buttonParent));
         Assert.Equal([4], scene.systemBase.loadedIDs);
         Assert.Equal(("Kite", "1/2/2026", "Fly it"), (scene.systemBase.titleText.text, scene.systemBase.dateText.text, scene.systemBase.descriptionText.text));
     }
@@ -48,7 +45,7 @@ public class JobTests
         scene.Do("ctrl+n");
         var saved = Saved(Ideas("0.json"));
         Assert.Equal(("New idea", DateTime.Today.ToString("d"), ""), (saved.title, saved.date, saved.description));
-        Assert.Equal(["New idea"], Labels(scene.systemBase.buttonParent));
+        Assert.Equal(["New idea"], Scene.Labels(scene.systemBase.buttonParent));
         Assert.Equal(0, scene.systemBase.selectedIdeaBase.id);
     }
 
@@ -75,7 +72,7 @@ public class JobTests
         scene.Do("ctrl+s");
         var saved = Saved(Ideas("0.json"));
         Assert.Equal(("Boat", "Sails"), (saved.title, saved.description));
-        Assert.Equal(["Boat"], Labels(scene.systemBase.buttonParent));
+        Assert.Equal(["Boat"], Scene.Labels(scene.systemBase.buttonParent));
     }
 
     [Fact]
