@@ -107,18 +107,26 @@ public class Scene
             case "ctrl+n": Frame(KeyCode.LeftControl, KeyCode.N); return true;
             case "ctrl+s": Frame(KeyCode.LeftControl, KeyCode.S); return true;
             case "delete": Frame(KeyCode.Delete); return true;
-            case "title": systemBase.titleText.text = text; return true;
-            case "description": systemBase.descriptionText.text = text; return true;
-            case "richtext": helpBase.ToggleRichText(); return true;
-            case "toggle": toggleObjects.Toggle(); return true;
+            case "title": systemBase.titleText.text = text; Focus(systemBase.titleText); return true;
+            case "description": systemBase.descriptionText.text = text; Focus(systemBase.descriptionText); return true;
+            case "richtext": Focus(null); helpBase.ToggleRichText(); return true;
+            case "toggle": Focus(null); toggleObjects.Toggle(); return true;
             case "idea" or "help":
                 Transform list = words[0] == "idea" ? systemBase.buttonParent : helpBase.buttonParent;
                 if (!int.TryParse(text, out int index) || index < 0 || index >= list.childCount)
                     return false;
+                Focus(null);
                 list.GetChild(index).GetComponent<Button>().onClick.Invoke();
                 return true;
         }
         return false;
+    }
+
+    // Typing focuses its field; a click takes the focus from both, as Unity's event system does.
+    void Focus(TMP_InputField field)
+    {
+        systemBase.titleText.isFocused = field == systemBase.titleText;
+        systemBase.descriptionText.isFocused = field == systemBase.descriptionText;
     }
 
     public string Screen()
@@ -129,15 +137,17 @@ public class Scene
             var idea = systemBase.buttonParent.GetChild(i).GetComponent<IdeaBase>();
             lines.Add($"{(idea == systemBase.selectedIdeaBase ? ">" : " ")} idea {i}: {idea.buttonText.text}");
         }
-        lines.Add("Title: " + systemBase.titleText.text);
+        lines.Add(Field("Title", systemBase.titleText));
         lines.Add("Date: " + systemBase.dateText.text);
-        lines.Add("Description: " + systemBase.descriptionText.text);
+        lines.Add(Field("Description", systemBase.descriptionText));
         lines.AddRange(Labels(helpBase.buttonParent).Select((label, i) => $"  help {i}: {label}"));
         TextMeshProUGUI help = helpBase.helpDescriptionInput;
         lines.Add("Help text:\n" + (help.richText ? Regex.Replace(help.text, "<[^>]*>", "") : help.text));
         lines.Add($"Ideas panel {(ideasPanel.activeSelf ? "shown" : "hidden")}, help panel {(helpPanel.activeSelf ? "shown" : "hidden")}");
         return string.Join("\n", lines);
     }
+
+    static string Field(string name, TMP_InputField field) => $"{name}{(field.isFocused ? " (typing)" : "")}: {field.text}";
 
     // The labels of a list's buttons, in order.
     public static string[] Labels(Transform list) =>

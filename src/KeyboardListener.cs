@@ -18,7 +18,8 @@ public class KeyboardListener : MonoBehaviour
             NewIdea();
         }
 
-        if (Input.GetKeyDown(KeyCode.Delete))
+        // Delete in a field being typed in deletes a character there, not the idea
+        if (Input.GetKeyDown(KeyCode.Delete) && !sysBase.titleText.isFocused && !sysBase.descriptionText.isFocused)
         {
             DeleteIdea();
         }

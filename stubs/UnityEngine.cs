@@ -213,5 +213,6 @@ namespace TMPro
     public class TMP_InputField : UnityEngine.MonoBehaviour
     {
         public string text = "";
+        public bool isFocused; // set by the host while the user types in the field
     }
 }

@@ -81,6 +81,10 @@ public class JobTests
         var scene = new Scene(data);
         scene.Do("ctrl+n");
         scene.Do("ctrl+n");
+        scene.Do("title Typing");
+        scene.Do("delete");
+        Assert.True(File.Exists(Ideas("1.json")));
+        scene.Do("idea 1");
         scene.Do("delete");
         Assert.False(File.Exists(Ideas("1.json")));
         Assert.Equal([0], scene.systemBase.loadedIDs);
