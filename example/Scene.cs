@@ -1,4 +1,4 @@
-// The start: does the Unity host's part for the scripts in src/. It lays out in code the scene that
+// The example: does the Unity host's part for the scripts in src/. It lays out in code the scene that
 // a Unity scene would hold, wired as the inspector would, runs Awake, Start and the frames, turns
 // typed lines into key presses, clicks and typing, and prints the screen as text.
 using System;

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // One class, so the tests never run in parallel: the stand-in keeps the paths and keys static.
-public class JobTests
+public class SceneTests
 {
     readonly string data = Directory.CreateTempSubdirectory().FullName;
 
@@ -124,7 +124,7 @@ public class JobTests
     }
 
     [Fact]
-    public void BranchesAndErrorPaths()
+    public void IgnoredKeysMissingFileAndReusedIds()
     {
         var scene = new Scene(data);
         scene.Do("ctrl+s");
